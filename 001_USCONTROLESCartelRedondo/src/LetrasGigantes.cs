@@ -66,8 +66,16 @@ namespace US.CONTROLES.CartelRedondo
             drawBrush.Dispose();
             formGraphics.Dispose();
         }
+        private bool parpadeo_ = false;
+        /// <summary>
+        /// Starts or stops the blink. While it blinks, flag tells whether the number is shown;
+        /// stopping leaves it shown.
+        /// </summary>
         public void Parpadeo(bool sino)
         {
+            parpadeo_ = sino;
+            flag = true;
+            Invalidate();
         }
         private string numero_="";
         public string SetNumero
@@ -106,7 +114,8 @@ namespace US.CONTROLES.CartelRedondo
         #region paint
         private void LetrasGigantes_Paint(object sender, PaintEventArgs e)
         {
-            DibujaNumeroMaquina(numero_);
+            if (flag)
+                DibujaNumeroMaquina(numero_);
         }
         #endregion
         #region timer
@@ -116,7 +125,14 @@ namespace US.CONTROLES.CartelRedondo
             // Redraws over the current screen without invalidating, so only the gradient angle
             // changes.
             angulo+=1;
-            DibujaNumeroMaquina(numero_);
+            // While blinking, the number is hidden or shown again every 5 ticks (half a second).
+            if (parpadeo_ && angulo % 5 == 0)
+            {
+                flag = !flag;
+                Invalidate();
+            }
+            if (flag)
+                DibujaNumeroMaquina(numero_);
         }
         #endregion
         #endregion

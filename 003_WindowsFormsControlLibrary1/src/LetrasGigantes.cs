@@ -68,8 +68,16 @@ namespace WindowsFormsControlLibrary1
         }
 
         
+        private bool parpadeo_ = false;
+        /// <summary>
+        /// Starts or stops the blink. While it blinks, flag tells whether the number is shown;
+        /// stopping leaves it shown.
+        /// </summary>
         public void Parpadeo(bool sino)
         {
+            parpadeo_ = sino;
+            flag = true;
+            Invalidate();
         }
 
         public string SetNumero {
@@ -99,7 +107,8 @@ namespace WindowsFormsControlLibrary1
 
         private void LetrasGigantes_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            DibujaNumeroMaquina(numero_);
+            if (flag)
+                DibujaNumeroMaquina(numero_);
         }
 
 
@@ -108,7 +117,14 @@ namespace WindowsFormsControlLibrary1
             // Each tick draws straight onto the screen without erasing, so the background is only
             // restored by a Paint.
             angulo += 1;
-            DibujaNumeroMaquina(numero_);
+            // While blinking, the number is hidden or shown again every 5 ticks (half a second).
+            if (parpadeo_ && angulo % 5 == 0)
+            {
+                flag = !flag;
+                Invalidate();
+            }
+            if (flag)
+                DibujaNumeroMaquina(numero_);
         }
     }
 }
