@@ -68,7 +68,7 @@ namespace US_PULSAR_CLIENTE_1_0.ComandCliente
 
         public static void inicializaCliente()
         {
-            client = new CMDClient(serverIP, 8000, "None");
+            client = new CMDClient(serverIP, serverPort, "None");
             client.CommandReceived += new CommandReceivedEventHandler(CommandReceived);
             client.ConnectingSuccessed += new ConnectingSuccessedEventHandler(client_ConnectingSuccessed);
             client.ConnectingFailed += new ConnectingFailedEventHandler(client_ConnectingFailed);
