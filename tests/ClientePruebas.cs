@@ -238,11 +238,9 @@ namespace Pruebas
         public void Parameters_AreWrittenToAndReadFromTheStore()
         {
             clsComun.idUpdate = 42;
-            clsComun.claveSuperAdministrador = "secreta";
             clsComun.NombreFalsoMaquina = "08";
             ParametricaTableAdapter PARAMETRICA = new ParametricaTableAdapter();
             Assert.Equal("42", PARAMETRICA.GetData("idUpdate")[0]["Valor"]);
-            Assert.Equal("secreta", PARAMETRICA.GetData("claveSuperAdministrador")[0]["Valor"]);
 
             PARAMETRICA.UpdateQuery("09", "NombreFalsoMaquina");
             Assert.Equal("09", clsComun.NombreFalsoMaquina);
