@@ -56,6 +56,17 @@ namespace Pruebas
             };
         }
 
+        /// <summary>
+        /// Checks that the client, having disconnected on purpose, does not connect again by itself, then logs it in.
+        /// </summary>
+        internal void SinReconexion()
+        {
+            Conexion otra;
+            Assert.False(Servidor.Conexiones.TryTake(out otra, 2000), "the client connected again");
+            clsControl.LoginToServer();
+            Login();
+        }
+
         public static T Esperar<T>(BlockingCollection<T> cola, Func<T, bool> condicion)
         {
             T valor;
@@ -117,7 +128,7 @@ namespace Pruebas
         }
 
         [Fact]
-        public void IsNameExists_TrueDisconnectsAndFalseKeepsTheConnection()
+        public void IsNameExists_TrueDisconnectsForGoodAndFalseKeepsTheConnection()
         {
             fx.Actual.Enviar(CommandType.IsNameExists, "False");
             fx.Procesado();
@@ -126,7 +137,7 @@ namespace Pruebas
             fx.Actual.Enviar(CommandType.IsNameExists, "True");
             Assert.True(fx.Actual.CerradaPorElCliente());
             ClienteFixture.Esperar(fx.Estados, e => e == Estado.Desconectado);
-            fx.Login();
+            fx.SinReconexion();
         }
 
         [Fact]
@@ -170,12 +181,12 @@ namespace Pruebas
         }
 
         [Fact]
-        public void ConexionRefusadaPorCampo_ShowsItAndDisconnects()
+        public void ConexionRefusadaPorCampo_ShowsItAndDisconnectsForGood()
         {
             fx.Actual.Enviar(CommandType.ConexionRefusadaPorCampo, "");
             ClienteFixture.Esperar(fx.Estados, e => e == Estado.ConexionRefusadaPorCampo);
             Assert.True(fx.Actual.CerradaPorElCliente());
-            fx.Login();
+            fx.SinReconexion();
         }
 
         [Fact]

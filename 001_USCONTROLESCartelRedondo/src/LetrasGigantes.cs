@@ -62,6 +62,7 @@ namespace US.CONTROLES.CartelRedondo
             float y = 5;
             StringFormat drawFormat = new StringFormat();
             formGraphics.DrawString(drawString, drawFont, drawBrush, x, y, drawFormat);
+            drawFormat.Dispose();
             drawFont.Dispose();
             drawBrush.Dispose();
             formGraphics.Dispose();
@@ -84,7 +85,7 @@ namespace US.CONTROLES.CartelRedondo
             set
             {
                 // An empty number is shown as "?".
-                if (value != string.Empty)
+                if (!string.IsNullOrEmpty(value))
                     numero_ = value.ToString();
                 else
                     numero_ = "?";

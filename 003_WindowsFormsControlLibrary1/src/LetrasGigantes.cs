@@ -62,6 +62,7 @@ namespace WindowsFormsControlLibrary1
 
             drawingSurface.DrawString(drawString, drawingFont, drawingColor, X, Y, drawSF);
 
+            drawSF.Dispose();
             drawingFont.Dispose();
             drawingColor.Dispose();
             drawingSurface.Dispose();
@@ -83,7 +84,7 @@ namespace WindowsFormsControlLibrary1
         public string SetNumero {
             get { return numero_; }
             set {
-                if (value != string.Empty)
+                if (!string.IsNullOrEmpty(value))
                     numero_ = value.ToString();
                 else
                     numero_ = "?";

@@ -395,7 +395,6 @@ namespace US_PULSAR_CLIENTE_1_0.ComandCliente
         {
             RaiseCambioEstado(US_PULSAR_CLIENTE_1_0.frmPrincipal.EstadoVentanaEnum.Desconectado);
             RaiseLanzaMensaje("Desconectado ");
-            LoginToServer();
         }
 
         static void client_ConnectingSuccessed(object sender, EventArgs e)
