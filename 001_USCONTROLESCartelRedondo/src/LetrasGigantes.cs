@@ -86,7 +86,7 @@ namespace US.CONTROLES.CartelRedondo
             {
                 // An empty number is shown as "?".
                 if (!string.IsNullOrEmpty(value))
-                    numero_ = value.ToString();
+                    numero_ = value;
                 else
                     numero_ = "?";
                 

@@ -85,7 +85,7 @@ namespace WindowsFormsControlLibrary1
             get { return numero_; }
             set {
                 if (!string.IsNullOrEmpty(value))
-                    numero_ = value.ToString();
+                    numero_ = value;
                 else
                     numero_ = "?";
                 // Repaints the background and then the number through the Paint handler.
