@@ -31,7 +31,7 @@ namespace US_PULSAR_CLIENTE_1_0
                     try
                     {
                         ParametricaTableAdapter PARAMETRICA = new ParametricaTableAdapter();
-                        idUpdate_ = Convert.ToInt64((System.Convert.ToString(PARAMETRICA.GetData("idUpdate")[0]["Valor"])));
+                        idUpdate_ = Convert.ToInt64(System.Convert.ToString(PARAMETRICA.GetData("idUpdate")[0]["Valor"]));
                     }
                     catch (Exception)
                     {

@@ -187,12 +187,12 @@ namespace US_PULSAR_CLIENTE_1_0.ComandCliente
                     break;  
                 case CommandType.falsonombre:
                 {
-                    clsComun.NombreFalsoMaquina = e.Command.MetaData.ToString();
+                    clsComun.NombreFalsoMaquina = e.Command.MetaData;
                     break;                    
                 }
                 case CommandType.cifrado:
                 {
-                    clsComun.claveSuperAdministrador = e.Command.MetaData.ToString();
+                    clsComun.claveSuperAdministrador = e.Command.MetaData;
                     break;
                 }
                 case CommandType.ConexionRefusadaPorCampo:
@@ -238,12 +238,12 @@ namespace US_PULSAR_CLIENTE_1_0.ComandCliente
                     }
                 case CommandType.Limitada:
                     {
-                        limitada = Convert.ToBoolean(e.Command.MetaData.ToString());
+                        limitada = Convert.ToBoolean(e.Command.MetaData);
                         break;
                     }
                 case CommandType.TiempoLimite:
                     {
-                        minutospermitidos = Convert.ToInt64(e.Command.MetaData.ToString());
+                        minutospermitidos = Convert.ToInt64(e.Command.MetaData);
                         try
                         {
                             ParametricaTableAdapter PARAMETRICA = new ParametricaTableAdapter();
