@@ -9,7 +9,7 @@ using Xunit;
 namespace Pruebas
 {
     /// <summary>
-    /// Jobs L1 and L2 of both signs, seen on the screen (run under Xvfb).
+    /// The number and the blink of both signs, seen on the screen (run under Xvfb).
     /// </summary>
     public class LetrasGigantesPruebas
     {
